@@ -1,0 +1,11 @@
+// Stand-in for the host program's plug-in interface, which can't be had here.
+using System;
+using System.Collections.Generic;
+
+namespace MainFormWithIterface
+{
+    public interface IDrawMethod
+    {
+        (string[], Action<Dictionary<string, string>, Dictionary<string, double>, List<ulong>>) DrawMethod();
+    }
+}
