@@ -96,10 +96,10 @@ namespace DrawMethod_Y_BQ_N
                     {
                 new Point(B2,BQL,(BQH1+BQH5)/Math.Cos(AlphaA1)-((B2-LL3+OverLong)*(Math.Tan(AlphaA1)))),//A
                 new Point(B2,BQL,-(B2-LL3+OverLong)*(Math.Tan(AlphaA1))),//B
-                new Point(-L2+B2,BQL,-(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//C
+                new Point(-L2+B2,BQL,(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//C
                 new Point(-L2+B2,BQL,(BQH1-TXCH)/Math.Cos(AlphaA1)+(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//G
-                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1-TXCH)/Math.Cos(AlphaA1)+(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//H
-                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1)/Math.Cos(AlphaA1)+(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//I
+                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1-TXCH)/Math.Cos(AlphaA1)+(LL3-B2+L2-LL1)*(Math.Tan(AlphaA1))),//H
+                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1)/Math.Cos(AlphaA1)+(LL3-B2+L2-LL1)*(Math.Tan(AlphaA1))),//I
                 new Point(-L3+B2,BQL,(BQH1)/Math.Cos(AlphaA1)-(B2-LL3+OverLong-L3)*(Math.Tan(AlphaA1))),//J
                 new Point(-L3+B2,BQL,(BQH1+BQH5)/Math.Cos(AlphaA1)-(B2-LL3+OverLong-L3)*(Math.Tan(AlphaA1))),//K
                     };

@@ -27,6 +27,13 @@ public class DrawMethodTests
         action(s, d, new List<ulong>());
     }
 
+    static void AssertAt(double x, double y, double z, Point p)
+    {
+        Assert.Equal(x, p.X, 1e-9);
+        Assert.Equal(y, p.Y, 1e-9);
+        Assert.Equal(z, p.Z, 1e-9);
+    }
+
     List<DrawingObject> Added() => CCreateObject.Drawing.Where(o => !before.Contains(o.Key)).Select(o => o.Value).ToList();
 
     [Fact]
@@ -36,11 +43,24 @@ public class DrawMethodTests
         var solid = Assert.Single(Added());
         // Point A of profile A: (BQW1 + BQW2, 0, BQH1 + BQH5) = (3, 0, 6), turned 90° to (0, 3, 6),
         // then moved by (10, 20, 30).
-        var a = solid.Rings[0][0];
-        Assert.Equal(new[] { 10, 23, 36.0 }, new[] { a.X, a.Y, a.Z }.Select(v => Math.Round(v, 9)));
+        AssertAt(10, 23, 36, solid.Rings[0][0]);
         var xdata = s.Concat(d.Select(e => new KeyValuePair<string, string>(e.Key, e.Value.ToString())));
         Assert.Equal(xdata.OrderBy(e => e.Key), solid.XData.OrderBy(e => e.Key));
         Assert.Equal((0x10, 0x20, 0x30), solid.Color);
+    }
+
+    [Fact]
+    public void ProfileBIsProfileAShifted()
+    {
+        d["P"] = 5;
+        d["a"] = 60;
+        d["北偏角"] = Math.PI / 6;
+        d["x"] = d["y"] = d["z"] = 0;
+        Draw();
+        var rings = Assert.Single(Added()).Rings;
+        var dx = d["BQL"] / Math.Tan(Math.PI / 3);
+        Assert.Equal(8, rings[1].Length);
+        for (var i = 0; i < 8; i++) AssertAt(rings[0][i].X + dx, d["BQL"], rings[0][i].Z, rings[1][i]);
     }
 
     [Fact]
