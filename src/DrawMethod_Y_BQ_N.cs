@@ -51,18 +51,13 @@ namespace DrawMethod_Y_BQ_N
                     // tan(π/2 − a) is cot a, the x shift per unit of y. For example, BQL = 3 with
                     // a = 45° shifts B2 by 3 beyond B1. At a = 90° there is no shift.
                     var B2 = B1 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var B3 = Math.Tan(Math.PI / 2 - PhiPhi);
                     var b1 = l1 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var b2 = Math.Tan(Math.PI / 2 - PhiPhi);
                     var b4 = l1 + (BQL + NTL) * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var b3 = Math.Tan(Math.PI / 2 - PhiPhi);
                     var h1 = BQH3 + BQH4;
                     var LL1 = (TXCW) / Math.Sin(PhiPhi) + OverLong;
                     var LL2 = OverLong + Length / Math.Sin(PhiPhi);
                     var LL3 = LL2 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var LL4 = Math.Tan(Math.PI / 2 - PhiPhi);
                     var LL5 = LL2 + (BQL + NTL) * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var LL6 = Math.Tan(Math.PI / 2 - PhiPhi);
 
                     var AlphaA = Phi;
                     var AlphaA1 = Phi;
