@@ -59,11 +59,6 @@ namespace DrawMethod_Y_BQ_N
                     var LL3 = LL2 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
                     var LL5 = LL2 + (BQL + NTL) * Math.Tan(Math.PI / 2 - PhiPhi);
 
-                    var AlphaA = Phi;
-                    var AlphaA1 = Phi;
-                    var AlphaA2 = Phi;
-                    var AlphaA3 = Phi;
-
                     var x = d["x"];
                     var y = d["y"];
                     var z = d["z"];
@@ -74,14 +69,14 @@ namespace DrawMethod_Y_BQ_N
 
                     var pts1 = new[]
                     {
-                new Point(B1,0,(BQH1+BQH5)/Math.Cos(AlphaA)-((B1-LL2+OverLong)*(Math.Tan(AlphaA)))),//A
-                new Point(B1,0,-(B1-LL2+OverLong)*(Math.Tan(AlphaA))),//B
-                new Point(-L2+B1,0,(LL2-OverLong-B1+L2)*(Math.Tan(AlphaA))),//C
-                new Point(-L2+B1,0,(BQH1-TXCH)/Math.Cos(AlphaA)+(LL2-OverLong-B1+L2)*(Math.Tan(AlphaA))),//G
-                new Point(-L2+B1-OverLong+LL1,0,(BQH1-TXCH)/Math.Cos(AlphaA)+(LL2-B1+L2-LL1)*(Math.Tan(AlphaA))),//H
-                new Point(-L2+B1-OverLong+LL1,0,(BQH1)/Math.Cos(AlphaA)+(LL2-B1+L2-LL1)*(Math.Tan(AlphaA))),//I
-                new Point(-L3+B1,0,(BQH1)/Math.Cos(AlphaA)-(B1-LL2+OverLong-L3)*(Math.Tan(AlphaA))),//J
-                new Point(-L3+B1,0,(BQH1+BQH5)/Math.Cos(AlphaA)-(B1-LL2+OverLong-L3)*(Math.Tan(AlphaA))),//K
+                new Point(B1,0,(BQH1+BQH5)/Math.Cos(Phi)-((B1-LL2+OverLong)*(Math.Tan(Phi)))),//A
+                new Point(B1,0,-(B1-LL2+OverLong)*(Math.Tan(Phi))),//B
+                new Point(-L2+B1,0,(LL2-OverLong-B1+L2)*(Math.Tan(Phi))),//C
+                new Point(-L2+B1,0,(BQH1-TXCH)/Math.Cos(Phi)+(LL2-OverLong-B1+L2)*(Math.Tan(Phi))),//G
+                new Point(-L2+B1-OverLong+LL1,0,(BQH1-TXCH)/Math.Cos(Phi)+(LL2-B1+L2-LL1)*(Math.Tan(Phi))),//H
+                new Point(-L2+B1-OverLong+LL1,0,(BQH1)/Math.Cos(Phi)+(LL2-B1+L2-LL1)*(Math.Tan(Phi))),//I
+                new Point(-L3+B1,0,(BQH1)/Math.Cos(Phi)-(B1-LL2+OverLong-L3)*(Math.Tan(Phi))),//J
+                new Point(-L3+B1,0,(BQH1+BQH5)/Math.Cos(Phi)-(B1-LL2+OverLong-L3)*(Math.Tan(Phi))),//K
                     };
                     // Closed polyline for the wall section at y = 0. B repeats it at y = BQL,
                     // shifted by the cot-a offset.
@@ -89,30 +84,30 @@ namespace DrawMethod_Y_BQ_N
 
                     var pts2 = new[]
                     {
-                new Point(B2,BQL,(BQH1+BQH5)/Math.Cos(AlphaA1)-((B2-LL3+OverLong)*(Math.Tan(AlphaA1)))),//A
-                new Point(B2,BQL,-(B2-LL3+OverLong)*(Math.Tan(AlphaA1))),//B
-                new Point(-L2+B2,BQL,(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//C
-                new Point(-L2+B2,BQL,(BQH1-TXCH)/Math.Cos(AlphaA1)+(LL3-OverLong-B2+L2)*(Math.Tan(AlphaA1))),//G
-                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1-TXCH)/Math.Cos(AlphaA1)+(LL3-B2+L2-LL1)*(Math.Tan(AlphaA1))),//H
-                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1)/Math.Cos(AlphaA1)+(LL3-B2+L2-LL1)*(Math.Tan(AlphaA1))),//I
-                new Point(-L3+B2,BQL,(BQH1)/Math.Cos(AlphaA1)-(B2-LL3+OverLong-L3)*(Math.Tan(AlphaA1))),//J
-                new Point(-L3+B2,BQL,(BQH1+BQH5)/Math.Cos(AlphaA1)-(B2-LL3+OverLong-L3)*(Math.Tan(AlphaA1))),//K
+                new Point(B2,BQL,(BQH1+BQH5)/Math.Cos(Phi)-((B2-LL3+OverLong)*(Math.Tan(Phi)))),//A
+                new Point(B2,BQL,-(B2-LL3+OverLong)*(Math.Tan(Phi))),//B
+                new Point(-L2+B2,BQL,(LL3-OverLong-B2+L2)*(Math.Tan(Phi))),//C
+                new Point(-L2+B2,BQL,(BQH1-TXCH)/Math.Cos(Phi)+(LL3-OverLong-B2+L2)*(Math.Tan(Phi))),//G
+                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1-TXCH)/Math.Cos(Phi)+(LL3-B2+L2-LL1)*(Math.Tan(Phi))),//H
+                new Point(-L2+B2+LL1-OverLong,BQL,(BQH1)/Math.Cos(Phi)+(LL3-B2+L2-LL1)*(Math.Tan(Phi))),//I
+                new Point(-L3+B2,BQL,(BQH1)/Math.Cos(Phi)-(B2-LL3+OverLong-L3)*(Math.Tan(Phi))),//J
+                new Point(-L3+B2,BQL,(BQH1+BQH5)/Math.Cos(Phi)-(B2-LL3+OverLong-L3)*(Math.Tan(Phi))),//K
                     };
                     var B = CCreateObject.CreatePline(ref pts2[0], pts2.Length, true);
                     var pts3 = new[]
                     {
-                new Point(b1+l2,BQL,(BQH1-BQH2)/Math.Cos(AlphaA2)-((l2+b1-LL3+OverLong)*(Math.Tan(AlphaA2)))),//A
-                new Point(b1+l2,BQL,((BQH1-BQH2-h1)/Math.Cos(AlphaA2))-(l2+b1-LL3+OverLong)*(Math.Tan(AlphaA2))),//B
-                new Point(0+b1,BQL,(BQH1 -BQH2-h1)/Math.Cos(AlphaA2)-(b1-LL3+OverLong)*(Math.Tan(AlphaA2))),//C
-                new Point(0+b1,BQL,(BQH1-BQH2)/Math.Cos(AlphaA2)-((b1-LL3+OverLong)*(Math.Tan(AlphaA2)))),//D
+                new Point(b1+l2,BQL,(BQH1-BQH2)/Math.Cos(Phi)-((l2+b1-LL3+OverLong)*(Math.Tan(Phi)))),//A
+                new Point(b1+l2,BQL,((BQH1-BQH2-h1)/Math.Cos(Phi))-(l2+b1-LL3+OverLong)*(Math.Tan(Phi))),//B
+                new Point(0+b1,BQL,(BQH1 -BQH2-h1)/Math.Cos(Phi)-(b1-LL3+OverLong)*(Math.Tan(Phi))),//C
+                new Point(0+b1,BQL,(BQH1-BQH2)/Math.Cos(Phi)-((b1-LL3+OverLong)*(Math.Tan(Phi)))),//D
                  };
                     var C = CCreateObject.CreatePline(ref pts3[0], pts3.Length, true);
                     var pts4 = new[]
                     {
-                new Point(b4+l2,BQL+NTL,(BQH1-BQH2)/Math.Cos(AlphaA3)-((b4+l2-LL5+OverLong)*(Math.Tan(AlphaA3)))),//A
-                new Point(b4+l2,BQL+NTL,(BQH1-BQH2-BQH3)/Math.Cos(AlphaA3)-(b4+l2-LL5+OverLong)*(Math.Tan(AlphaA3))),//B
-                new Point(0+b4,BQL+NTL,(BQH1-BQH2-BQH3)/Math.Cos(AlphaA3)-(b4-LL5+OverLong)*(Math.Tan(AlphaA3))),//C
-                new Point(0+b4,BQL+NTL,(BQH1-BQH2)/Math.Cos(AlphaA3)-((b4-LL5+OverLong)*(Math.Tan(AlphaA3)))),//D
+                new Point(b4+l2,BQL+NTL,(BQH1-BQH2)/Math.Cos(Phi)-((b4+l2-LL5+OverLong)*(Math.Tan(Phi)))),//A
+                new Point(b4+l2,BQL+NTL,(BQH1-BQH2-BQH3)/Math.Cos(Phi)-(b4+l2-LL5+OverLong)*(Math.Tan(Phi))),//B
+                new Point(0+b4,BQL+NTL,(BQH1-BQH2-BQH3)/Math.Cos(Phi)-(b4-LL5+OverLong)*(Math.Tan(Phi))),//C
+                new Point(0+b4,BQL+NTL,(BQH1-BQH2)/Math.Cos(Phi)-((b4-LL5+OverLong)*(Math.Tan(Phi)))),//D
                 };
                     var D = CCreateObject.CreatePline(ref pts4[0], pts4.Length, true);
                     var BS1 = new[] { A, B };
