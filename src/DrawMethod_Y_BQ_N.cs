@@ -38,33 +38,33 @@ namespace DrawMethod_Y_BQ_N
                     // Extra length added to LL1 and LL2, then subtracted again in every z
                     // reference, so the slope datum stays at the unextended length.
                     var OverLong = 4;
-                    var PhiPhi = d["a"] * Math.PI / 180;
+                    var Skew = d["a"] * Math.PI / 180;
                     // The skew angle stretches each width along the skewed line. For example, BQW1
                     // = 2 with a = 30° gives L1 = 2 / 0.5 = 4. An a of 0 or 180° divides by zero.
-                    var L1 = BQW1 / Math.Sin(PhiPhi);
-                    var L2 = BQW2 / Math.Sin(PhiPhi);
-                    var L3 = BQW3 / Math.Sin(PhiPhi);
-                    var l1 = NTW1 / Math.Sin(PhiPhi);
-                    var l2 = NTW2 / Math.Sin(PhiPhi);
+                    var L1 = BQW1 / Math.Sin(Skew);
+                    var L2 = BQW2 / Math.Sin(Skew);
+                    var L3 = BQW3 / Math.Sin(Skew);
+                    var l1 = NTW1 / Math.Sin(Skew);
+                    var l2 = NTW2 / Math.Sin(Skew);
 
-                    var B1 = (BQW1 + BQW2) / Math.Sin(PhiPhi);
+                    var B1 = (BQW1 + BQW2) / Math.Sin(Skew);
                     // tan(π/2 − a) is cot a, the x shift per unit of y. For example, BQL = 3 with
                     // a = 45° shifts B2 by 3 beyond B1. At a = 90° there is no shift.
-                    var B2 = B1 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var b1 = l1 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var b4 = l1 + (BQL + NTL) * Math.Tan(Math.PI / 2 - PhiPhi);
+                    var B2 = B1 + BQL * Math.Tan(Math.PI / 2 - Skew);
+                    var b1 = l1 + BQL * Math.Tan(Math.PI / 2 - Skew);
+                    var b4 = l1 + (BQL + NTL) * Math.Tan(Math.PI / 2 - Skew);
                     var h1 = BQH3 + BQH4;
-                    var LL1 = (TXCW) / Math.Sin(PhiPhi) + OverLong;
-                    var LL2 = OverLong + Length / Math.Sin(PhiPhi);
-                    var LL3 = LL2 + BQL * Math.Tan(Math.PI / 2 - PhiPhi);
-                    var LL5 = LL2 + (BQL + NTL) * Math.Tan(Math.PI / 2 - PhiPhi);
+                    var LL1 = (TXCW) / Math.Sin(Skew) + OverLong;
+                    var LL2 = OverLong + Length / Math.Sin(Skew);
+                    var LL3 = LL2 + BQL * Math.Tan(Math.PI / 2 - Skew);
+                    var LL5 = LL2 + (BQL + NTL) * Math.Tan(Math.PI / 2 - Skew);
 
                     var x = d["x"];
                     var y = d["y"];
                     var z = d["z"];
                     // "北偏角" is added without conversion, so it must already be in radians, unlike
                     // P and a, which arrive in degrees.
-                    var BXA = d["北偏角"] + PhiPhi - Math.PI / 2;
+                    var BXA = d["北偏角"] + Skew - Math.PI / 2;
 
 
                     var pts1 = new[]
